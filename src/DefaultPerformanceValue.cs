@@ -103,3 +103,17 @@ namespace Intel.Network
         }
     }
 }
+
+namespace Intel.Network
+{
+    /// <summary>
+    /// The choice of DefaultPerformanceValue; CANCEL comes first, so a new dialog closed by its
+    /// title bar cancels.
+    /// </summary>
+    public enum DEFAULT_OPTION_SELECTION
+    {
+        CANCEL,
+        INF_DEVICE_DEFAULT,
+        PERF_PROF_DEFAULT
+    }
+}
