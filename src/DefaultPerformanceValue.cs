@@ -102,10 +102,7 @@ namespace Intel.Network
             Close();
         }
     }
-}
 
-namespace Intel.Network
-{
     /// <summary>
     /// The choice of DefaultPerformanceValue; CANCEL comes first, so a new dialog closed by its
     /// title bar cancels.

@@ -19,7 +19,7 @@ namespace Intel.Network
         public Button AddButton = new Button { Location = new Point(235, 218), Size = new Size(75, 28) };
         public Button RemoveButton = new Button { Location = new Point(235, 252), Size = new Size(75, 28) };
         public Button OKButton = new Button { Location = new Point(150, 300), Size = new Size(75, 28) };
-        public Button ModifyCancelButton = new Button { Location = new Point(235, 300), Size = new Size(75, 28) };
+        public Button ModifyCancelButton = new Button { Location = new Point(235, 300), Size = new Size(75, 28), DialogResult = DialogResult.Cancel };
 
         public ModifyTargetIPs(TeamSettingConnectionMonitoring connectionMonitoring)
         {

@@ -16,7 +16,7 @@ namespace Intel.Network
         public CimInstance m_SelectedTeamSetting;
         public TeamSettingConnectionMonitoring ConnectionMonitoringPanel = new TeamSettingConnectionMonitoring { Location = new Point(10, 10) };
         public Button OKButton = new Button { Location = new Point(90, 315), Size = new Size(75, 28) };
-        public Button TeamSettingsCancelButton = new Button { Location = new Point(175, 315), Size = new Size(75, 28) };
+        public Button TeamSettingsCancelButton = new Button { Location = new Point(175, 315), Size = new Size(75, 28), DialogResult = DialogResult.Cancel };
         private PROSet m_PROSet;
 
         /// <summary>

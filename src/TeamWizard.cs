@@ -18,7 +18,7 @@ namespace Intel.Network
         public Button BackButton = new Button { Location = new Point(250, 352), Size = new Size(80, 28) };
         public Button NextButton = new Button { Location = new Point(335, 352), Size = new Size(80, 28) };
         public Button FinishButton = new Button { Location = new Point(420, 352), Size = new Size(80, 28) };
-        public Button WizardCancelButton = new Button { Location = new Point(510, 352), Size = new Size(80, 28) };
+        public Button WizardCancelButton = new Button { Location = new Point(510, 352), Size = new Size(80, 28), DialogResult = DialogResult.Cancel };
         private UserControl[] m_Steps;
         private int m_Step;
 
