@@ -19,7 +19,7 @@ namespace Intel.Network
         public List<CimInstance> m_AdapterObjects;
         public List<CimInstance> m_TeamObjects;
         public IntelNetQueryObject m_IntelNetQueryObject = new IntelNetQueryObject();
-        private CimInstance[] m_AdapterSettings = new CimInstance[0];
+        private CimInstance[] m_AdapterSettings;
 
         private Label AdaptersLabel = new Label { Location = new Point(10, 8), AutoSize = true };
         private Label TeamsLabel = new Label { Location = new Point(10, 218), AutoSize = true };
