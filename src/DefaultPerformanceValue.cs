@@ -37,7 +37,10 @@ namespace Intel.Network
             Font newFont = new Font("Intel Clear", DPV_DefaultValueButton.Font.Size);
             // Only the device default text is measured and only that button is widened; the other
             // texts are assumed to fit.
-            SizeF stringSize = CreateGraphics().MeasureString(OutputMessages.ACUDeviceDefaultText, newFont);
+            Graphics graphics = CreateGraphics();
+            SizeF stringSize = graphics.MeasureString(OutputMessages.ACUDeviceDefaultText, newFont);
+            graphics.Dispose();
+            newFont.Dispose();
             int buttonTextRightPadding = 8;
 
             if ((stringSize.Width + buttonTextRightPadding) >= DPV_DefaultValueButton.Width)

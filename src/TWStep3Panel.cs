@@ -184,7 +184,7 @@ namespace Intel.Network
             string SecondaryString = SecondaryAdapterCombobox.Text;
 
             // Prevent same adapter from being primary/secondary in team
-            if (!SecondaryAdapterCombobox.Equals(OutputMessages.ACUNoneSelectedText) &&
+            if (!SecondaryString.Equals(OutputMessages.ACUNoneSelectedText) &&
                  PrimaryString.Equals(SecondaryString))
             {
                 PROSet.ComboboxSelectedIndex(SecondaryAdapterCombobox, 

@@ -49,10 +49,15 @@ namespace Intel.Network
             while (textSize.Width >= (this.CMModifyTargetIPsButton.Width - 8))
             {
                 float fontSize = this.CMModifyTargetIPsButton.Font.Size - 0.75f;
+                // The replaced font is the button's own, from InitializeComponent or an earlier pass.
+                System.Drawing.Font replacedFont = this.CMModifyTargetIPsButton.Font;
                 PROSet.SetControlFont(this.CMModifyTargetIPsButton, new System.Drawing.Font("Intel Clear", fontSize));
+                replacedFont.Dispose();
+                myFont.Dispose();
                 myFont = new System.Drawing.Font("Intel Clear", fontSize);
                 textSize = TextRenderer.MeasureText(this.CMModifyTargetIPsButton.Text, myFont);
             }
+            myFont.Dispose();
         }
 
         /// <summary>
@@ -132,6 +137,7 @@ namespace Intel.Network
             MTIPs.TargetIPAddressCheckListView.RemoveCaption = OutputMessages.ACUTargetIPCaption;
 
             MTIPs.ShowDialog();
+            MTIPs.Dispose();
         }
 
         private void CMNumericUpDown_ValueChanged(object sender, EventArgs e)

@@ -8,7 +8,8 @@ namespace Intel.Network
 {
     /// <summary>
     /// The settings of one team, shown in TeamSettingConnectionMonitoring. Edits are queued by
-    /// UpdateModifiedSettingList and written to the host on OK; Cancel drops them.
+    /// UpdateModifiedSettingList into this window's copies of the settings and written to the host
+    /// on OK; Cancel drops them.
     /// </summary>
     public class TeamSettings : Form
     {
@@ -20,9 +21,9 @@ namespace Intel.Network
         private PROSet m_PROSet;
 
         /// <summary>
-        /// The queued property and value of each modified setting.
+        /// The settings that hold a queued value.
         /// </summary>
-        private Dictionary<CimInstance, KeyValuePair<string, object>> m_ModifiedSettings = new Dictionary<CimInstance, KeyValuePair<string, object>>();
+        private List<CimInstance> m_ModifiedSettings = new List<CimInstance>();
 
         public TeamSettings(PROSet proset, CimInstance team)
         {
@@ -65,11 +66,16 @@ namespace Intel.Network
         }
 
         /// <summary>
-        /// Queues a value for a setting; a later value for the same setting replaces it.
+        /// Queues a value for a setting; a later value for the same setting replaces it, and the
+        /// panel reads the queued value back from m_TeamSettings.
         /// </summary>
         public void UpdateModifiedSettingList(string propertyName, object value, CimInstance setting)
         {
-            m_ModifiedSettings[setting] = new KeyValuePair<string, object>(propertyName, value);
+            setting.CimInstanceProperties[propertyName].Value = value;
+            if (!m_ModifiedSettings.Contains(setting))
+            {
+                m_ModifiedSettings.Add(setting);
+            }
         }
 
         /// <summary>
@@ -78,9 +84,7 @@ namespace Intel.Network
         /// </summary>
         public void ConnectionMonitoringDependency()
         {
-            object value = m_ModifiedSettings.TryGetValue(m_SelectedTeamSetting, out KeyValuePair<string, object> modified)
-                ? modified.Value : m_SelectedTeamSetting.CimInstanceProperties["RegistryValue"].Value;
-            bool bEnabled = PROSet.GetValueDescription(m_SelectedTeamSetting, value).Equals("Enabled");
+            bool bEnabled = PROSet.GetValueDescription(m_SelectedTeamSetting, m_SelectedTeamSetting.CimInstanceProperties["RegistryValue"].Value).Equals("Enabled");
             PROSet.SetControlEnabled(ConnectionMonitoringPanel.CMNumericUpDown, bEnabled);
             PROSet.SetControlEnabled(ConnectionMonitoringPanel.CMListbox, bEnabled);
             PROSet.SetControlEnabled(ConnectionMonitoringPanel.CMModifyTargetIPsButton, bEnabled);
@@ -88,10 +92,9 @@ namespace Intel.Network
 
         private void OKButton_Click(object sender, EventArgs e)
         {
-            foreach (KeyValuePair<CimInstance, KeyValuePair<string, object>> modified in m_ModifiedSettings)
+            foreach (CimInstance modified in m_ModifiedSettings)
             {
-                modified.Key.CimInstanceProperties[modified.Value.Key].Value = modified.Value.Value;
-                m_PROSet.m_IntelNetQueryObject.SetSetting(modified.Key);
+                m_PROSet.m_IntelNetQueryObject.SetSetting(modified);
             }
             Close();
         }

@@ -263,6 +263,11 @@ namespace NetConfig.Tests
                     {
                         panel.CMModifyTargetIPsButton.PerformClick();
                     }
+                    // Opened again before OK, the dialog lists the queued target and keeps it.
+                    using (WhenShown<ModifyTargetIPs>(modifyTargetIPs => modifyTargetIPs.OKButton.PerformClick()))
+                    {
+                        panel.CMModifyTargetIPsButton.PerformClick();
+                    }
                     Assert.Equal(new object[] { "192.0.2.10" }, panel.CMListbox.Items.Cast<object>());
                     teamSettings.OKButton.PerformClick();
                 }))
