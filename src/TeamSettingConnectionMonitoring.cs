@@ -75,7 +75,7 @@ namespace Intel.Network
             // changed last. Selecting the text it already holds queues nothing.
             if (this.m_strValueSelected != null)
             {
-                if (this.m_strValueSelected.Equals(this.CMCombobox.SelectedItem.ToString()))
+                if (this.m_strValueSelected.Equals(selectedItem))
                 {
                     return;
                 }
@@ -98,7 +98,7 @@ namespace Intel.Network
             {
                 if (descriptionMap[i].Equals(selectedItem))
                 {
-                    this.m_TeamSettings.UpdateModifiedSettingList("RegistryValue", possibleValues[i], this.m_TeamSettings.m_SelectedTeamSetting);
+                    this.m_TeamSettings.UpdateModifiedSettingList("RegistryValue", possibleValues[i], teamSetting);
                     break;
                 }
             }
@@ -114,19 +114,19 @@ namespace Intel.Network
 
             // Requires a setting with the keyword ConnMonClients to be present. Array.Find returns
             // null otherwise, and the chained property access then throws.
-            string[] KeepTargetIPList = (string[])Array.Find(this.m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClients")).CimInstanceProperties["RegistryValue"].Value;
-            for (int i = 0; i < KeepTargetIPList.Length; i++)
+            string[] EnabledTargetIPList = (string[])Array.Find(this.m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClients")).CimInstanceProperties["RegistryValue"].Value;
+            for (int i = 0; i < EnabledTargetIPList.Length; i++)
             {
-                PROSet.CheckListViewAddItems(MTIPs.TargetIPAddressCheckListView, new System.Windows.Forms.ListViewItem(new string[] { "", KeepTargetIPList[i], "" }));
+                PROSet.CheckListViewAddItems(MTIPs.TargetIPAddressCheckListView, new System.Windows.Forms.ListViewItem(new string[] { "", EnabledTargetIPList[i], "" }));
                 // Items[i] only lines up with entry i because the list starts empty and entries
                 // are appended in order. Checked rows are the enabled targets.
                 MTIPs.TargetIPAddressCheckListView.Items[i].Checked = true;
             }
 
-            string[] TempTargetIPList = (string[])Array.Find(this.m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClientsDisabled")).CimInstanceProperties["RegistryValue"].Value;
+            string[] DisabledTargetIPList = (string[])Array.Find(this.m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClientsDisabled")).CimInstanceProperties["RegistryValue"].Value;
 
             // Targets from ConnMonClientsDisabled are added after them and stay unchecked.
-            foreach (string IP in TempTargetIPList)
+            foreach (string IP in DisabledTargetIPList)
             {
                 PROSet.CheckListViewAddItems(MTIPs.TargetIPAddressCheckListView, new System.Windows.Forms.ListViewItem(new string[] { "", IP, "" }));
             }
@@ -154,9 +154,9 @@ namespace Intel.Network
 
             this.m_strValueSelected = this.CMNumericUpDown.Value.ToString();
 
-            var registry = Array.Find(this.m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonInterval"));
+            var intervalSetting = Array.Find(this.m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonInterval"));
             // Queued against the ConnMonInterval setting as the control's decimal value.
-            this.m_TeamSettings.UpdateModifiedSettingList("RegistryValue", this.CMNumericUpDown.Value, registry);
+            this.m_TeamSettings.UpdateModifiedSettingList("RegistryValue", this.CMNumericUpDown.Value, intervalSetting);
         }
 
         /// <summary>
