@@ -61,9 +61,9 @@ namespace Intel.Network
                     // Each button moves up by text height minus 4 while growing by the full text
                     // height, so its bottom moves down 4 px, from 190 to 194, still inside the 204
                     // px client area.
-                    DPV_DefaultValueButton.Location = new Point(DPV_DefaultValueButton.Left, DPV_DefaultValueButton.Top - (int)stringSize.Height + 4);
-                    DPV_ProfileValueButton.Location = new Point(DPV_ProfileValueButton.Left, DPV_ProfileValueButton.Top - (int)stringSize.Height + 4);
-                    DPV_CancelButton.Location = new Point(DPV_CancelButton.Left, DPV_CancelButton.Top - (int)stringSize.Height + 4);
+                    DPV_DefaultValueButton.Location = new Point(DPV_DefaultValueButton.Left, DPV_DefaultValueButton.Top - extraHeight + 4);
+                    DPV_ProfileValueButton.Location = new Point(DPV_ProfileValueButton.Left, DPV_ProfileValueButton.Top - extraHeight + 4);
+                    DPV_CancelButton.Location = new Point(DPV_CancelButton.Left, DPV_CancelButton.Top - extraHeight + 4);
                 }
             }
         }
