@@ -54,7 +54,6 @@ namespace Intel.Network
         /// </summary>
         public bool CheckApplyTeamPriorities()
         {
-            TraceObj Trace = new TraceObj();
             bool bAdvanceStep = true;
             string PrimaryName = PrimaryAdapterCombobox.Text;
             string SecondaryName = SecondaryAdapterCombobox.Text;
